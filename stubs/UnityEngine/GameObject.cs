@@ -28,7 +28,6 @@ namespace UnityEngine{
 			foreach(GameObject go in all)if(go.name==name)return go;
 			return null;
 		}
-		public static void Destroy(GameObject go){all.Remove(go);}
 	}
 
 	public class Transform{

@@ -36,12 +36,14 @@ namespace UnityEngine{
 	}
 
 	public class Camera:Component{
-		static Camera first;
-		public static Camera main{get{return first;}}
+		// The first camera of the objects there are.
+		public static Camera main{get{
+			foreach(GameObject go in GameObject.all){Camera c=go.GetComponent<Camera>();if(c!=null)return c;}
+			return null;
+		}}
 		public bool orthographic;
 		public CameraClearFlags clearFlags;
 		public Color32 backgroundColor;
-		internal override void Added(){if(first==null)first=this;}
 		// The screen is 480 x 1000 pixels, 100 a unit (orthographic size 5): pixel (240, 500) is the camera's x, y, and y is up.
 		public Ray ScreenPointToRay(Vector3 point){
 			Vector3 c=gameObject.transform.position;
