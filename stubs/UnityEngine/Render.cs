@@ -17,8 +17,7 @@ namespace UnityEngine{
 	public class Sprite{
 		public Texture2D texture;
 		public Rect rect;
-		public Vector2 pivot;
-		public static Sprite Create(Texture2D texture,Rect rect,Vector2 pivot){return new Sprite{texture=texture,rect=rect,pivot=pivot};}
+		public static Sprite Create(Texture2D texture,Rect rect,Vector2 pivot){return new Sprite{texture=texture,rect=rect};}
 	}
 
 	public class SpriteRenderer:Component{
@@ -47,7 +46,7 @@ namespace UnityEngine{
 		// The screen is 480 x 1000 pixels, 100 a unit (orthographic size 5): pixel (240, 500) is the camera's x, y, and y is up.
 		public Ray ScreenPointToRay(Vector3 point){
 			Vector3 c=gameObject.transform.position;
-			return new Ray(new Vector3(c.x+(point.x-240f)/100f,c.y+(point.y-500f)/100f,c.z),new Vector3(0f,0f,1f));
+			return new Ray{origin=new Vector3(c.x+(point.x-240f)/100f,c.y+(point.y-500f)/100f,c.z)}; // along z
 		}
 	}
 
