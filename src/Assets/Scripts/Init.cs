@@ -224,7 +224,7 @@ public class Init:MonoBehaviour{
 				n.l=Transpose(n.l as List<Vector2>);
 			}
 			Cfig.n=(int)Cfig.n+90;
-			(Cfig.k as GameObject).transform.Rotate(new Vector3(0f,0f,1f),speed9);
+			(Cfig.k as GameObject).transform.Rotate(new Vector3(0f,0f,1f),90f);
 		}
 	}
 	static void Down(){
@@ -746,7 +746,7 @@ public class Init:MonoBehaviour{
 	}
 	//
 	static void Speed(){
-		if(count>speed9){speed=speed1/100f;}
+		if(count>speed9){speed=10f/100f;}
 		else if(count>speed8){speed=12f/100f;}
 		else if(count>speed7){speed=16f/100f;}
 		else if(count>speed6){speed=20f/100f;}
