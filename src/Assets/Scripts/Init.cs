@@ -79,15 +79,15 @@ public class Init:MonoBehaviour{
 	
 	static List<Vector2> LstStepCenterPanel=new List<Vector2>();
 	
-	const float speed1=10f;
-	const float speed2=20f;
-	const float speed3=30f;
-	const float speed4=40f;
-	const float speed5=50f;
-	const float speed6=60f;
-	const float speed7=70f;
-	const float speed8=80f;
-	const float speed9=90f;
+	const float level1=10f;
+	const float level2=20f;
+	const float level3=30f;
+	const float level4=40f;
+	const float level5=50f;
+	const float level6=60f;
+	const float level7=70f;
+	const float level8=80f;
+	const float level9=90f;
 	static float speed=0.5f;
 	static float delta=0f;
 	static bool stop=false;
@@ -746,15 +746,15 @@ public class Init:MonoBehaviour{
 	}
 	//
 	static void Speed(){
-		if(count>speed9){speed=10f/100f;}
-		else if(count>speed8){speed=12f/100f;}
-		else if(count>speed7){speed=16f/100f;}
-		else if(count>speed6){speed=20f/100f;}
-		else if(count>speed5){speed=25f/100f;}
-		else if(count>speed4){speed=30f/100f;}
-		else if(count>speed3){speed=35f/100f;}
-		else if(count>speed2){speed=40f/100f;}
-		else if(count>speed1){speed=45f/100f;}
+		if(count>level9){speed=10f/100f;}
+		else if(count>level8){speed=12f/100f;}
+		else if(count>level7){speed=16f/100f;}
+		else if(count>level6){speed=20f/100f;}
+		else if(count>level5){speed=25f/100f;}
+		else if(count>level4){speed=30f/100f;}
+		else if(count>level3){speed=35f/100f;}
+		else if(count>level2){speed=40f/100f;}
+		else if(count>level1){speed=45f/100f;}
 	}
 	static void CreateLstStepCenterPanel(){
 		float y=(float)Math.Round(minYpanel+0.2f,1);
