@@ -5,7 +5,7 @@ using UnityEngine;
 public class Init:MonoBehaviour{
 
 	static Vector3 beginCamera=new Vector3(0f,0f,-10f);
-	static Vector3 s=new Vector3(2.5f,2.5f,0f);
+	static Vector3 scaleFig=new Vector3(2.5f,2.5f,0f);
 	static Vector3 startPosFig=new Vector3(0f,4.8f,0f);
 	static Vector3 heapPosFig=new Vector3(100f,10f,0f);
 
@@ -646,28 +646,28 @@ public class Init:MonoBehaviour{
 			text=name,
 			t=t,
 			n=0,
-			k=GO.CreateSprite(name,Res.f1,startPosFig,s,false),
+			k=GO.CreateSprite(name,Res.f1,startPosFig,scaleFig,false),
 			l=startPosFig,LstC=Clst.LstC
 		};
 		else if(t=="f2")C=new ACL{
 			text=name,
 			t=t,
 			n=0,
-			k=GO.CreateSprite(name,Res.f2,startPosFig,s,false),
+			k=GO.CreateSprite(name,Res.f2,startPosFig,scaleFig,false),
 			l=startPosFig,LstC=Clst.LstC
 		};
 		else if(t=="f3")C=new ACL{
 			text=name,
 			t=t,
 			n=0,
-			k=GO.CreateSprite(name,Res.f3,startPosFig,s,false),
+			k=GO.CreateSprite(name,Res.f3,startPosFig,scaleFig,false),
 			l=startPosFig,LstC=Clst.LstC
 		};
 		else C=new ACL{
 			text=name,
 			t=t,
 			n=0,
-			k=GO.CreateSprite(name,Res.f4,startPosFig,s,false),
+			k=GO.CreateSprite(name,Res.f4,startPosFig,scaleFig,false),
 			l=startPosFig,LstC=Clst.LstC
 		};
 		CHeap.C=C;
