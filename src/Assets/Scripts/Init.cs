@@ -674,14 +674,14 @@ public class Init:MonoBehaviour{
 		return C;
 	}
 	
-	static void ToHeap(ACL Cfig){
+	static void ToHeap(ACL Cf){
 		foreach(ACL C_ in CHeap.LstC){
-		  if(Cfig.text==C_.text){
+		  if(Cf.text==C_.text){
 			  C_.LstC.Clear();
 			  C_.l=heapPosFig;
 			  (C_.k as GameObject).transform.position=heapPosFig;
-			  if((int)Cfig.n>0){
-			    (C_.k as GameObject).transform.Rotate(new Vector3(0f,0f,1f),-(int)Cfig.n);
+			  if((int)Cf.n>0){
+			    (C_.k as GameObject).transform.Rotate(new Vector3(0f,0f,1f),-(int)Cf.n);
 			  }
 			  C_.n=0;
 			  return;
@@ -690,8 +690,8 @@ public class Init:MonoBehaviour{
 	}
 	
 	static void CLstFigToHeap(){
-	  foreach(ACL Cfig in CLstFig.LstC){
-		  ToHeap(Cfig);
+	  foreach(ACL CLstFig_ in CLstFig.LstC){
+		  ToHeap(CLstFig_);
 		}
 		CLstFig.LstC.Clear();
 	}
