@@ -527,7 +527,7 @@ public class Init:MonoBehaviour{
 	  ACL C=new ACL();
       C.C=new ACL{
         t="c",
-        l=new List<Vector2>(){new Vector2(0f,d), new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(0f,0.2f), new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f)}
       };
       C.C=new ACL{
         t="u",
@@ -539,11 +539,11 @@ public class Init:MonoBehaviour{
       };
       C.C=new ACL{
         t="l",
-        l=new List<Vector2>(){new Vector2(-0.2f,d), new Vector2(-0.6f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(-0.2f,0.2f), new Vector2(-0.6f,-0.20f)}
       };
       C.C=new ACL{
         t="r",
-        l=new List<Vector2>(){new Vector2(d,d), new Vector2(0.6f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(0.2f,0.2f), new Vector2(0.6f,-0.20f)}
       };
 	  Cfig=FromHeap("f1",C);
 	}
@@ -552,7 +552,7 @@ public class Init:MonoBehaviour{
 	  ACL C=new ACL();
       C.C=new ACL{
         t="c",
-        l=new List<Vector2>(){new Vector2(-0.4f,d), new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(-0.4f,0.2f), new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f)}
       };
       C.C=new ACL{
         t="u",
@@ -564,11 +564,11 @@ public class Init:MonoBehaviour{
       };
       C.C=new ACL{
         t="l",
-        l=new List<Vector2>(){new Vector2(-0.6f,d), new Vector2(-0.6f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(-0.6f,0.2f), new Vector2(-0.6f,-0.20f)}
       };
       C.C=new ACL{
         t="r",
-        l=new List<Vector2>(){new Vector2(-0.2f,d), new Vector2(0.6f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(-0.2f,0.2f), new Vector2(0.6f,-0.20f)}
       };
 	  Cfig=FromHeap("f2",C);
 	}
@@ -577,7 +577,7 @@ public class Init:MonoBehaviour{
 	  ACL C=new ACL();
       C.C=new ACL{
         t="c",
-        l=new List<Vector2>(){new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f), new Vector2(0.4f,d)}
+        l=new List<Vector2>(){new Vector2(-0.4f,-0.20f), new Vector2(0f,-0.20f), new Vector2(0.4f,-0.20f), new Vector2(0.4f,0.2f)}
       };
       C.C=new ACL{
         t="u",
@@ -589,11 +589,11 @@ public class Init:MonoBehaviour{
       };
       C.C=new ACL{
         t="l",
-        l=new List<Vector2>(){new Vector2(-0.6f,-0.20f), new Vector2(d,d)}
+        l=new List<Vector2>(){new Vector2(-0.6f,-0.20f), new Vector2(0.2f,0.2f)}
       };
       C.C=new ACL{
         t="r",
-        l=new List<Vector2>(){new Vector2(0.6f,d), new Vector2(0.6f,-0.20f)}
+        l=new List<Vector2>(){new Vector2(0.6f,0.2f), new Vector2(0.6f,-0.20f)}
       };
 	  Cfig=FromHeap("f3",C);
 	}
@@ -602,7 +602,7 @@ public class Init:MonoBehaviour{
 	  ACL C=new ACL();
       C.C=new ACL{
         t="c",
-        l=new List<Vector2>(){new Vector2(0f,0.6f), new Vector2(0f,d), new Vector2(0f,-0.20f), new Vector2(0f,-0.6f)}
+        l=new List<Vector2>(){new Vector2(0f,0.6f), new Vector2(0f,0.2f), new Vector2(0f,-0.20f), new Vector2(0f,-0.6f)}
       };
       C.C=new ACL{
         t="u",
@@ -614,11 +614,11 @@ public class Init:MonoBehaviour{
       };
       C.C=new ACL{
         t="l",
-        l=new List<Vector2>(){new Vector2(-0.2f,0.6f), new Vector2(-0.2f,d), new Vector2(-0.2f,-0.2f), new Vector2(-0.2f,-0.6f)}
+        l=new List<Vector2>(){new Vector2(-0.2f,0.6f), new Vector2(-0.2f,0.2f), new Vector2(-0.2f,-0.2f), new Vector2(-0.2f,-0.6f)}
       };
       C.C=new ACL{
         t="r",
-        l=new List<Vector2>(){new Vector2(d,0.6f), new Vector2(d,d), new Vector2(d,-0.2f), new Vector2(d,-0.6f)}
+        l=new List<Vector2>(){new Vector2(0.2f,0.6f), new Vector2(0.2f,0.2f), new Vector2(0.2f,-0.2f), new Vector2(0.2f,-0.6f)}
       };
 	  Cfig=FromHeap("f4",C);
 	}
